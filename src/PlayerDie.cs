@@ -1,0 +1,49 @@
+using UnityEngine;
+
+/// <summary>
+/// Death state: plays once per death, then shows the revival button at half the delay and the game
+/// over screen at the full delay.
+/// </summary>
+public class PlayerDie : PlayerState {
+    public GameObject spirit;
+    public GameObject revivalButton;
+    private float spiritPosX = -0.45f, spiritPosY = -0.45f;
+    private float gameOverDelay = 5f;
+
+    void OnEnable() {
+        // The Dead flag guards against re-entering and spawning a second spirit or second timers.
+        if(animator.GetBool("Dead")) {
+            return;
+        }
+        animator.SetBool("Dead", true);
+        //Spirit memeing
+        GameObject s = Instantiate(spirit, transform.position, Quaternion.identity) as GameObject;
+        s.transform.Translate(spiritPosX * player.Direction(), spiritPosY, 0);
+        s.transform.SetParent(transform);
+        //Stop camera for visuals
+        GetComponent<FollowCam>().enabled = false;
+        Invoke("SpawnRevivalButton", gameOverDelay / 2);
+        Invoke("GameOverUI", gameOverDelay);
+    }
+
+    private void GameOverUI() {
+        GameObject.FindObjectOfType<UIManager>().ActivateGameOver();
+    }
+
+    private void SpawnRevivalButton() {
+        GameObject r = Instantiate(revivalButton);
+        r.transform.parent = transform;
+        r.transform.localPosition = new Vector3(0, 0, 0);
+        // Highest sorting order draws the button above every other sprite.
+        r.GetComponent<SpriteRenderer>().sortingOrder = int.MaxValue;
+    }
+
+    void OnDisable() {
+        // Assumes the revival button has already spawned; leaving this state before half of
+        // gameOverDelay finds no such child.
+        Destroy(transform.FindChild("ReviveButton(Clone)").gameObject);
+        GetComponent<BoxCollider2D>().enabled = true;
+        GetComponent<FollowCam>().enabled = true;
+        animator.SetBool("Dead", false);
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Jump punch: 33 damage. kbAngle is left at its default, so the hit counts as a ground hit.
+/// </summary>
+public class PlayerJumpPunch : PlayerJumpAttack {
+    
+    void OnEnable() {
+        attackType = "Punch";
+        animName = "JumpingPunch";
+        pow = new State.hitStruct {
+            x = 0.45f, y = -0.5f, w = 0.95f, h = 1.35f, damage = 33, kb = 2.0f, lifespan = 0.25f
+        };
+        SetupState();
+    }
+}

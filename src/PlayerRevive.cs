@@ -1,0 +1,64 @@
+using UnityEngine;
+
+/// <summary>
+/// Mash the revive button near a downed partner; each press resets a 1 second timeout and 40
+/// presses restore them.
+/// </summary>
+public class PlayerRevive : PlayerState {
+
+	public AudioClip reviveSFX;
+
+	float timer;
+	float revivalButtonExpires = 1f;
+    public int revivalMashTarget = 40;
+
+    int revivalCounter;
+
+    PlayerBase P2;
+
+	void OnEnable () {
+
+        animator.SetBool("Landed", true);
+        timer = revivalButtonExpires;
+		revivalCounter = 0;
+
+        P2 = OtherPlayer();
+
+        // The partner's revive prompt is animated only while this state runs.
+        P2.transform.FindChild("ReviveButton(Clone)").GetComponent<Animator>().enabled = true;
+	}
+
+	void Update () {
+
+		timer -= Time.deltaTime;
+
+		if(Input.GetButtonDown("Revive"+player.inputSuffix)) {
+			timer = revivalButtonExpires;
+			revivalCounter++;
+			
+			soundPlayer.clip = reviveSFX;
+			soundPlayer.Play();
+		}
+			
+		// Letting the timer run out abandons the revive and stops the prompt if it still exists.
+		if(timer < 0) {
+			state.Change("Idle");
+
+            if(P2.transform.FindChild("ReviveButton(Clone)") != null)
+                P2.transform.FindChild("ReviveButton(Clone)").GetComponent<Animator>().enabled = false;
+		}
+
+		if(revivalCounter >= revivalMashTarget ) {
+			state.Change("Idle");
+            // The partner comes back with this player's maximum HP and loses half their coins.
+            P2.HP = player.maxHP;
+            P2.HalveCoins();
+
+            P2.Change("Idle");
+		}
+	}
+	
+	void OnDisable () {
+        animator.SetBool("Landed", false);
+    }
+}
