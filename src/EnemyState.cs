@@ -139,17 +139,15 @@ public class EnemyState : State {
     }
 
     public GameObject Furthest(System.Type type) {
-        // Casting Object[] to GameObject[] gives null here, so this only iterates when that cast
-        // succeeds.
-        GameObject[] arr = GameObject.FindObjectsOfType(type) as GameObject[];
+        Object[] arr = GameObject.FindObjectsOfType(type);
         float distance = 0;
         GameObject furthestObj = null;
 
-        foreach(GameObject o in arr) {
+        foreach(Component o in arr) {
             float d = Vector2.Distance(o.transform.position, transform.position);
             if(d > distance) {
                 distance = d;
-                furthestObj = o;
+                furthestObj = o.gameObject;
             }
         }
         return furthestObj;

@@ -39,9 +39,10 @@ public class PlayerDie : PlayerState {
     }
 
     void OnDisable() {
-        // Assumes the revival button has already spawned; leaving this state before half of
-        // gameOverDelay finds no such child.
-        Destroy(transform.FindChild("ReviveButton(Clone)").gameObject);
+        // Leaving before the revival button has spawned cancels it and the game over check.
+        CancelInvoke();
+        if(transform.FindChild("ReviveButton(Clone)") != null)
+            Destroy(transform.FindChild("ReviveButton(Clone)").gameObject);
         GetComponent<BoxCollider2D>().enabled = true;
         GetComponent<FollowCam>().enabled = true;
         animator.SetBool("Dead", false);

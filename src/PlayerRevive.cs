@@ -24,8 +24,9 @@ public class PlayerRevive : PlayerState {
 
         P2 = OtherPlayer();
 
-        // The partner's revive prompt is animated only while this state runs.
-        P2.transform.FindChild("ReviveButton(Clone)").GetComponent<Animator>().enabled = true;
+        // The partner's revive prompt is animated only while this state runs, once it has spawned.
+        if(P2.transform.FindChild("ReviveButton(Clone)") != null)
+            P2.transform.FindChild("ReviveButton(Clone)").GetComponent<Animator>().enabled = true;
 	}
 
 	void Update () {
