@@ -119,9 +119,9 @@ public class Game
 		Dictionary<Object, (string label, string value)> now = new Dictionary<Object, (string, string)>();
 		foreach (BaseEntity e in Object.FindObjectsOfType<BaseEntity>())
 			now[e] = (Label(e), e.currentState + ", HP " + e.HP);
-		foreach (Text t in Object.FindObjectsOfType<Text>().Where(t => t.alpha > 0 && t.text != string.Empty))
+		foreach (Text t in Object.FindObjectsOfType<Text>().Where(t => Visible(t) && t.text != string.Empty))
 			now[t] = (Label(t), "\"" + t.text.Replace("\n", " ") + "\"");
-		foreach (Image i in Object.FindObjectsOfType<Image>().Where(i => i.alpha > 0 && i.name != "BeatBox"))
+		foreach (Image i in Object.FindObjectsOfType<Image>().Where(i => Visible(i) && i.name != "BeatBox"))
 			now[i] = (Label(i), "shown" + (i.sprite != null ? " " + i.sprite.name : string.Empty));
 		foreach (var change in now.Where(n => !seen.TryGetValue(n.Key, out var was) || was.value != n.Value.value))
 			output.WriteLine(Stamp() + change.Value.label + ": " + change.Value.value);
@@ -129,6 +129,9 @@ public class Game
 			output.WriteLine(Stamp() + gone.Value.label + ": hidden");
 		seen = now;
 	}
+
+	/// <summary>A fade that has all but ended counts as hidden.</summary>
+	static bool Visible(Graphic g) => g.alpha >= 0.01f;
 
 	static string Label(Object o)
 	{
@@ -147,9 +150,9 @@ public class Game
 				+ $"in window {c.isInWindow()}, new beat {c.isNewBeat()}, new window {c.isNewWindow()}, offset {c.getBeatOffset()}, song position {c.getSongPosition():F2}");
 		foreach (BaseEntity e in Object.FindObjectsOfType<BaseEntity>())
 			output.WriteLine($"{e.name}: {e.currentState}, HP {e.HP}, at {e.transform.position}, facing {(e.Direction() > 0 ? "right" : "left")}");
-		foreach (Text t in Object.FindObjectsOfType<Text>().Where(t => t.alpha > 0 && t.text != string.Empty))
+		foreach (Text t in Object.FindObjectsOfType<Text>().Where(t => Visible(t) && t.text != string.Empty))
 			output.WriteLine($"text {Label(t)}: \"{t.text.Replace("\n", " ")}\"" + (t.enabled ? string.Empty : " (blinked off)"));
-		foreach (Image i in Object.FindObjectsOfType<Image>().Where(i => i.alpha > 0))
+		foreach (Image i in Object.FindObjectsOfType<Image>().Where(Visible))
 			output.WriteLine($"image {Label(i)}{(i.sprite != null ? " " + i.sprite.name : string.Empty)}, alpha {i.alpha:F2}" + (i.enabled ? string.Empty : " (blinked off)"));
 		Camera cam = Object.FindObjectOfType<Camera>();
 		if (cam != null)
