@@ -358,12 +358,16 @@ public class JobTests
 		Assert.Contains("Let's try it.", play.Last);
 		play.Do("wait 8");
 		Assert.Equal("Tutorial", World.Scenes[Application.loadedLevel]);
-		for (int i = 0; i < 3; i++) {
+		string[] cheers = { "Cool! Let's try one more time.", "Cool! Cool! Let's try one last time.", "Cool! Cool! Cool!" };
+		for (int i = 0; i < cheers.Length; i++) {
 			foreach (string button in new[] { "PunchP1", "PunchP1", "PunchP1", "JumpP1" })
 				play.OnNextBeat("press " + button);
-			play.Do("wait 1");
+			play.Do("wait 6");
+			// The first two cheers hold until the next uppercut; the last moves on.
+			Assert.Equal(i < 2, Find<Text>("TutorialText").text.Replace("\n", " ").StartsWith(cheers[i]));
+			Assert.Contains(cheers[i], play.All);
 		}
-		play.Do("wait 25");
+		play.Do("wait 12");
 		Assert.Contains("scene Level01-1", play.Last);
 	}
 
@@ -399,5 +403,18 @@ public class JobTests
 		Assert.DoesNotContain(Javi.gameObject, idle.Nearby(0.5f));
 		idle.FaceOpponent();
 		Assert.Equal(-1f, thug.Direction());
+
+		int circleCalls = 1;
+		while (!idle.Circle(Javi.gameObject, 90) && circleCalls < 10)
+			circleCalls++;
+		Assert.Equal(4, circleCalls);
+		Assert.Equal(3, Vector3.Distance(thug.transform.position, Javi.transform.position), 3);
+		Assert.Equal(-1f, thug.Direction());
+		Assert.False(idle.Approach(Javi.gameObject, 1));
+		Assert.Equal(2, Vector3.Distance(thug.transform.position, Javi.transform.position), 3);
+		Assert.False(idle.Move(0, 0));
+		while (!idle.Move(0, 0)) {
+		}
+		Assert.Equal(Vector3.zero, thug.transform.position);
 	}
 }
