@@ -16,7 +16,7 @@ using Object = UnityEngine.Object;
 public class Game
 {
 	readonly TextWriter output, errors;
-	Dictionary<Object, (string label, string value)> seen = new Dictionary<Object, (string, string)>();
+	Dictionary<string, string> seen = new Dictionary<string, string>();
 	bool loaded;
 
 	public static void Main()
@@ -113,20 +113,21 @@ public class Game
 	}
 
 	/// <summary>Prints each entity whose state or HP changed and each text or image shown, changed
-	/// or hidden since the last frame. Blinking (enabled) is left to show.</summary>
+	/// or hidden since the last frame, by the name a player knows it by. Blinking (enabled) is left
+	/// to show.</summary>
 	void Report()
 	{
-		Dictionary<Object, (string label, string value)> now = new Dictionary<Object, (string, string)>();
+		Dictionary<string, string> now = new Dictionary<string, string>();
 		foreach (BaseEntity e in Object.FindObjectsOfType<BaseEntity>())
-			now[e] = (Label(e), e.currentState + ", HP " + e.HP);
+			now[Label(e)] = e.currentState + ", HP " + e.HP;
 		foreach (Text t in Object.FindObjectsOfType<Text>().Where(t => Visible(t) && t.text != string.Empty))
-			now[t] = (Label(t), "\"" + t.text.Replace("\n", " ") + "\"");
+			now[Label(t)] = "\"" + t.text.Replace("\n", " ") + "\"";
 		foreach (Image i in Object.FindObjectsOfType<Image>().Where(i => Visible(i) && i.name != "BeatBox"))
-			now[i] = (Label(i), "shown" + (i.sprite != null ? " " + i.sprite.name : string.Empty));
-		foreach (var change in now.Where(n => !seen.TryGetValue(n.Key, out var was) || was.value != n.Value.value))
-			output.WriteLine(Stamp() + change.Value.label + ": " + change.Value.value);
-		foreach (var gone in seen.Where(s => !now.ContainsKey(s.Key)))
-			output.WriteLine(Stamp() + gone.Value.label + ": hidden");
+			now[Label(i)] = "shown" + (i.sprite != null ? " " + i.sprite.name : string.Empty);
+		foreach (string gone in seen.Keys.Where(k => !now.ContainsKey(k)))
+			output.WriteLine(Stamp() + gone + ": hidden");
+		foreach (var change in now.Where(n => !seen.TryGetValue(n.Key, out string was) || was != n.Value))
+			output.WriteLine(Stamp() + change.Key + ": " + change.Value);
 		seen = now;
 	}
 

@@ -163,7 +163,7 @@ public static class World
 			Anim("Uppercut", 0.6f, "uppercutHit")));
 		Add<AudioSource>(p);
 		Add<Rigidbody2D>(p, b => b.gravityScale = 0);
-		Box(p, 1, 2, false);
+		Box(p, 1, 1, false);
 		Draw(p, 1, 2);
 		Add<FollowCam>(p);
 		AnimationCurve jumpCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.3f, 1), new Keyframe(0.6f, 0));
@@ -223,7 +223,7 @@ public static class World
 			Anim("HitLight", 0.3f, null, true), Anim("HitHeavy", 0.5f), Anim("HitGetUp", 0.3f, null, true)));
 		Add<AudioSource>(e);
 		Add<Rigidbody2D>(e, b => b.gravityScale = 0);
-		Box(e, 1, 2, false);
+		Box(e, 1, 1, false);
 		Draw(e, 1, 2);
 		Off<EnemyIdle>(e, s => {
 			s.actions = new[] { "Approach", "Circle", "Move" };
