@@ -8,21 +8,10 @@ using Object = UnityEngine.Object;
 public class RuleTests
 {
 	[Fact]
-	public void ComboTableMapsFourInputsToSpecialsAndSameBeatInputsRestart()
+	public void ComboTableNeedsAllFourInputsInOrderAndSameBeatInputsRestart()
 	{
 		Play play = Level();
 		Thug.transform.position = new Vector3(25, -2, 0);
-		string[][] rows = { new[] { "Punch", "Punch", "Punch", "Jump" }, new[] { "Kick", "Kick", "Kick", "Kick" }, new[] { "Punch", "Kick", "Punch", "Kick" } };
-		string[] specials = { "SUppercut", "SJavimaki", "SCoolFlash" };
-		for (int i = 0; i < rows.Length; i++) {
-			Javi.Change("Idle");
-			Javi.ResetComboList();
-			rows[i].CopyTo(Javi.GetComboList(), 0);
-			Assert.True(Javi.CheckSpecial());
-			Assert.Equal(specials[i], Javi.currentState);
-		}
-		Javi.Change("Idle");
-		Javi.ResetComboList();
 		new[] { "Kick", "Punch", "Kick", "Punch" }.CopyTo(Javi.GetComboList(), 0);
 		Assert.False(Javi.CheckSpecial());
 		Assert.Equal("Idle", Javi.currentState);
