@@ -17,9 +17,9 @@ namespace UnityEngine.UI
 		{
 			target = alpha;
 			unscaled = ignoreTimeScale;
-			speed = duration <= 0 ? float.PositiveInfinity : System.Math.Abs(alpha - this.alpha) / duration;
 			if (duration <= 0)
 				this.alpha = alpha;
+			speed = duration <= 0 ? 0 : System.Math.Abs(alpha - this.alpha) / duration;
 		}
 
 		internal void Tick(float dt, float unscaledDt)
