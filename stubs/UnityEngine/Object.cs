@@ -112,10 +112,10 @@ namespace UnityEngine
 
 		public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.objects.Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
 
-		public void SendMessage(string methodName)
+		public void SendMessage(string methodName, object value = null)
 		{
 			foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToList())
-				Engine.Send(b, methodName);
+				Engine.Send(b, methodName, value);
 		}
 	}
 

@@ -115,8 +115,7 @@ namespace UnityEngine
 		{
 			GameObject own = collider.gameObject, bodyObject = collider.attachedRigidbody?.gameObject;
 			foreach (GameObject target in new[] { own, bodyObject }.Where(g => g != null && g.activeInHierarchy).Distinct())
-				foreach (MonoBehaviour b in target.components.OfType<MonoBehaviour>().ToList())
-					Engine.Send(b, message, other);
+				target.SendMessage(message, other);
 		}
 	}
 }
