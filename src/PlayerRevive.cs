@@ -50,12 +50,12 @@ public class PlayerRevive : PlayerState {
 		}
 
 		if(revivalCounter >= revivalMashTarget ) {
-			state.Change("Idle");
             // The partner comes back with this player's maximum HP and loses half their coins.
             P2.HP = player.maxHP;
             P2.HalveCoins();
 
             P2.Change("Idle");
+			state.Change("Idle");
 		}
 	}
 	

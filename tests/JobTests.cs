@@ -216,10 +216,18 @@ public class JobTests
 		Assert.Equal("Revive", Javi.currentState);
 		for (int i = 0; i < 40; i++)
 			play.Do("wait 0.1", "press ReviveP1");
+		Assert.Equal("Idle", Javi.currentState);
 		play.Do("wait 0.1");
 		Assert.Equal(("Idle", 500), (Robin.currentState, Robin.HP));
 		Assert.Equal("1", Robin.transform.FindChild("StatusCanvas/CoinText").GetComponent<Text>().text);
 		Assert.Null(Robin.transform.FindChild("ReviveButton(Clone)"));
+
+		// Once revived, more mashing neither heals the partner nor halves his coins again.
+		Robin.HP = 300;
+		for (int i = 0; i < 40; i++)
+			play.Do("wait 0.1", "press ReviveP1");
+		Assert.True(Robin.HP <= 300);
+		Assert.Equal("1", Robin.transform.FindChild("StatusCanvas/CoinText").GetComponent<Text>().text);
 	}
 
 	[Fact]
