@@ -166,7 +166,7 @@ public static class World
 		Box(p, 1, 1, false);
 		Draw(p, 1, 2);
 		Add<FollowCam>(p);
-		AnimationCurve jumpCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.3f, 1), new Keyframe(0.6f, 0));
+		AnimationCurve jumpCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.3f, 1), new Keyframe(0.6f, 0), new Keyframe(2.4f, -6));
 		Off<PlayerIdle>(p);
 		Off<PlayerWalk>(p, s => { s.speedX = 0.1f; s.speedY = 0.06f; });
 		Off<PlayerRun>(p, s => { s.speedX = 0.2f; s.speedY = 0.1f; });

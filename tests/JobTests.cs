@@ -59,9 +59,13 @@ public class JobTests
 		Assert.Equal("Idle", Javi.currentState);
 		Assert.Equal(start, Javi.transform.position);
 
-		play.Do("hold HorizontalP1", "wait 0.2", "press JumpP1", "wait 0.8", "release HorizontalP1", "wait 0.1");
+		play.Do("hold HorizontalP1", "wait 0.1", "press JumpP1", "wait 0.6", "release HorizontalP1", "wait 0.1");
 		Assert.Equal("Idle", Javi.currentState);
 		Assert.Equal(start.y + Object.FindObjectOfType<Ledge>().heightBoost, Javi.transform.position.y, 3);
+
+		play.Do("hold HorizontalP1", "press JumpP1", "wait 0.6", "release HorizontalP1", "wait 0.4");
+		Assert.Equal("Idle", Javi.currentState);
+		Assert.Equal(start.y, Javi.transform.position.y, 3);
 	}
 
 	[Fact]
@@ -114,6 +118,7 @@ public class JobTests
 	{
 		Play play = Level();
 		Thug.transform.position = new Vector3(25, -2, 0);
+		float y = Javi.transform.position.y;
 		play.OnNextBeat("press PunchP1").OnNextBeat("press PunchP1");
 		Assert.Equal(new[] { "Punch", "Punch", "", "", "" }, Javi.GetComboList());
 		Assert.Contains("Javi/Icon2: shown Punch", play.Last);
@@ -123,6 +128,7 @@ public class JobTests
 		Assert.NotNull(Find<Transform>("ComboEffect(Clone)"));
 
 		play.Do("wait 1.5");
+		Assert.Equal(y, Javi.transform.position.y, 3);
 		for (int i = 0; i < 4; i++)
 			play.OnNextBeat("press KickP1");
 		Assert.Equal("SJavimaki", Javi.currentState);
