@@ -238,7 +238,7 @@ public static class World
 			s.flavourText = says;
 			s.punchSFX = Clips("enemyHeavyPunchSFX");
 			s.particleEffectSpark = spark;
-			s.pow = new State.hitStruct { x = 0.6f, y = -0.33f, w = 0.9f, h = 0.6f, damage = 24, kb = 1.5f, lifespan = 0.2f };
+			s.pow = new State.hitStruct { x = 0.6f, y = -0.33f, w = 0.9f, h = 0.6f, damage = 24, kb = 1.5f, kbAngle = 60, lifespan = 0.2f };
 		});
 		Off<EnemyGetHit>(e, s => s.flavourText = says);
 		Off<EnemyDie>(e, s => { s.flavourText = says; s.dieSFX = Clips("dieSFX"); s.coins = 3; });

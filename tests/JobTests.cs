@@ -158,16 +158,20 @@ public class JobTests
 		play.Do("wait 0.4");
 		Assert.Equal("Idle", Javi.currentState);
 
-		float x = Javi.transform.position.x;
-		Beside(thug, 1.2f);
-		play.Do("wait 0.04");
-		HitBy(thug, 30, 3f);
+		// The thug's heavy attack launches the player up and away; he lands downed.
+		float x = Javi.transform.position.x, y = Javi.transform.position.y;
+		Beside(thug, 1.2f).Change("HeavyAttack");
+		for (int i = 0; i < 100 && Javi.currentState != "GetHit"; i++)
+			play.Do("wait 0.02");
+		play.Do("wait 0.02");
+		Assert.True(Javi.transform.position.y > y);
+		play.Do("wait 0.1");
+		Assert.True(Javi.GetComponent<Animator>().GetBool("HitDowned"));
 		play.Do("wait 2");
-		Assert.Equal("GetHit", Javi.currentState);
-		Assert.True(Javi.transform.position.x < x - 0.5f);
+		Assert.Equal(("GetHit", 466), (Javi.currentState, Javi.HP));
+		Assert.True(Javi.transform.position.x < x);
 		play.Do("press KickP1", "wait 0.4");
 		Assert.Equal("Idle", Javi.currentState);
-		Assert.Equal(460, Javi.HP);
 
 		Javi.HP = 105;
 		Beside(thug, 1.2f);
