@@ -141,7 +141,9 @@ public static class World
 	{
 		GameObject area = Obj(name, null, x, -2);
 		Draw(area, 1, 2);
-		Box(area, 1, 2, true);
+		// Nothing leaves through an entry, so only an area with a destination has a trigger box.
+		if (destination != null)
+			Box(area, 1, 2, true);
 		Add<HideMe>(area);
 		Add<AreaChange>(area, a => {
 			a.ID = id;

@@ -303,6 +303,9 @@ public class JobTests
 		Assert.False(dontGo.activeSelf);
 		Assert.Contains("sound goSFX", play.Last);
 		PlayerBase javi = Javi;
+		javi.transform.position = Find<AreaChange>("Entry").transform.position;
+		play.Do("wait 1.1");
+		Assert.DoesNotContain("couldn't be loaded", play.Last);
 		Camera cam = Object.FindObjectOfType<Camera>();
 		javi.transform.position = Find<AreaChange>("Exit").transform.position;
 		play.Do("wait 1.2");
