@@ -155,6 +155,8 @@ public class Game
 			output.WriteLine($"text {Label(t)}: \"{t.text.Replace("\n", " ")}\"" + (t.enabled ? string.Empty : " (blinked off)"));
 		foreach (Image i in Object.FindObjectsOfType<Image>().Where(Visible))
 			output.WriteLine($"image {Label(i)}{(i.sprite != null ? " " + i.sprite.name : string.Empty)}, alpha {i.alpha:F2}" + (i.enabled ? string.Empty : " (blinked off)"));
+		foreach (SpriteRenderer r in Object.FindObjectsOfType<SpriteRenderer>().Where(r => r.isVisible && r.GetComponent<BaseEntity>() == null))
+			output.WriteLine($"sprite {Label(r)} at {r.transform.position}, order {r.sortingOrder}");
 		Camera cam = Object.FindObjectOfType<Camera>();
 		if (cam != null)
 			output.WriteLine("camera at " + cam.transform.position);

@@ -196,10 +196,13 @@ public class JobTests
 		Assert.Equal("Die", Javi.currentState);
 		Transform spirit = Javi.transform.FindChild("Spirit(Clone)");
 		float y = spirit.position.y;
-		play.Do("wait 2.5");
+		play.Do("wait 0.9", "show");
+		Assert.Contains("sprite Javi/Spirit(Clone) at", play.Last);
+		Assert.DoesNotContain("ReviveButton", play.Last);
+		play.Do("wait 2", "show");
 		Assert.True(spirit.position.y > y);
-		Assert.NotNull(Javi.transform.FindChild("ReviveButton(Clone)"));
-		play.Do("wait 2.5");
+		Assert.Contains("sprite Javi/ReviveButton(Clone) at " + Javi.transform.position + ", order " + int.MaxValue, play.Last);
+		play.Do("wait 2.1");
 		Assert.Contains("GameManager/GameOverText: \"GAME OVER", play.Last);
 		play.Do("click Continue", "wait 0.1");
 		Assert.Contains("scene Level01-1", play.Last);
@@ -270,6 +273,8 @@ public class JobTests
 		play.Do("wait 0.3", "press PunchP1", "wait 0.3");
 		Assert.Equal("Die", thug.currentState);
 		Assert.Equal(3, Object.FindObjectsOfType<CoinBounce>().Length);
+		play.Do("show");
+		Assert.Equal(3, play.Last.Split("sprite CoinGold(Clone) at").Length - 1);
 	}
 
 	[Fact]
@@ -325,6 +330,8 @@ public class JobTests
 		Thug.transform.position = new Vector3(25, -2, 0);
 		Camera cam = Object.FindObjectOfType<Camera>();
 		float camX = cam.transform.position.x, skyX = Find<Parallax>("Sky").transform.position.x, cloudX = Find<Transform>("Clouds").position.x;
+		play.Do("show");
+		Assert.Matches("sprite Crate at .*, order 220\n(sprite (Sky|Clouds|Skyline) at .*\n){3}", play.Last);
 		play.Do("hold RunP1", "hold HorizontalP1", "wait 1.5");
 		Assert.True(cam.transform.position.x > camX + 2);
 		Assert.True(Find<Parallax>("Sky").transform.position.x > skyX);
