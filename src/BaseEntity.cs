@@ -17,7 +17,7 @@ public class BaseEntity : StateEntity
 		hitByState.lastHit.kb = hitbox.kb;
 		hitByState.lastHit.kbAngle = hitbox.kbAngle;
 
-		if (hitbox.transform.rotation.z == 180.0f)
+		if (hitbox.transform.rotation.y != 0)
 			hitByState.lastHit.direction = -1;
 		else
 			hitByState.lastHit.direction = 1;
