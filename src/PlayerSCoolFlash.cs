@@ -29,4 +29,9 @@ public class PlayerSCoolFlash : PlayerState {
 	void EndFlash() {
 		state.Change("Idle");
 	}
+
+	void OnDisable() {
+		// A hit or death during the recovery lag takes over, so the pending return to Idle is dropped.
+		CancelInvoke();
+	}
 }

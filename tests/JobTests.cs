@@ -142,6 +142,17 @@ public class JobTests
 
 		play.OnNextBeat("press PunchP1").OnNextBeat("wait 0.02").OnNextBeat("press PunchP1");
 		Assert.Equal(new[] { "Punch", "", "", "", "" }, Javi.GetComboList());
+
+		// Killed during the flash's recovery lag, he stays dead.
+		play.Do("wait 1");
+		foreach (string button in new[] { "PunchP1", "KickP1", "PunchP1", "KickP1" })
+			play.OnNextBeat("press " + button);
+		Assert.Equal("SCoolFlash", Javi.currentState);
+		Javi.HP = 1;
+		play.Do("wait 0.3");
+		HitBy(Beside(Thug, 1.2f), 10, 0.1f);
+		play.Do("wait 1");
+		Assert.Equal("Die", Javi.currentState);
 	}
 
 	[Fact]
