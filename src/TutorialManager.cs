@@ -63,12 +63,9 @@ public class TutorialManager : MonoBehaviour {
         }
 
         tutorialTimer -= Time.deltaTime;
-        if(tutorialTimer <= 0f) {
-            // States 21 to 23 wait for 1, 2 and 3 total uppercuts; the timer stays at or below
-            // zero, so the check repeats every frame until met.
-            if(state == 21 && uppercutCounter < 1 || state == 22 && uppercutCounter < 2 || state == 23 && uppercutCounter < 3) {
-                return;
-            }
+        // States 21 to 23 wait for 1, 2 and 3 total uppercuts; the timer stays at or below zero, so
+        // the check repeats every frame until met, while the skip text blinks and skipping works.
+        if(tutorialTimer <= 0f && !(state == 21 && uppercutCounter < 1 || state == 22 && uppercutCounter < 2 || state == 23 && uppercutCounter < 3)) {
             // The line is shown before state is increased, so textToDisplay[state] is the line for
             // the current step.
             tutorialText.text = textToDisplay[state];

@@ -408,6 +408,11 @@ public class JobTests
 		}
 		play.Do("wait 12");
 		Assert.Contains("scene Level01-1", play.Last);
+
+		// The skip button works while the tutorial waits for the first uppercut.
+		play = new Play("wait 10", "click GoPlayPOne", "wait 1", "press ReviveP1", "wait 86");
+		Assert.EndsWith("to the beat.\"\n", play.All);
+		Assert.Contains("scene Level01-1", play.Do("press ReviveP1", "wait 0.1").Last);
 	}
 
 	[Fact]
