@@ -36,7 +36,8 @@ public class Conductor : MonoBehaviour
 		song = GetComponent<AudioSource>();
 		// The parent object, and with it this clock and its song, survives scene loads.
 		DontDestroyOnLoad(transform.parent.gameObject);
-		timingWindow = beatLength;
+		// The window is a beat fraction, as the queries compare it: a quarter beat either side.
+		timingWindow = 0.25;
 		beatBox = transform.FindChild ("BeatBoxCanvas/BeatBox").GetComponent<Image> ();
 	}
 

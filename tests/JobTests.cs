@@ -23,6 +23,8 @@ public class JobTests
 		Assert.True(beatBox.alpha < 0.5f);
 		play.Do("show");
 		Assert.Matches(@"beat \d+ \(.*\), bar \d+, beat in bar \d, bar start (True|False), in window (True|False), new beat .*, offset [+-]?\d\.\d{6}", play.Last);
+		play.OnNextBeat("wait 0.1");
+		Assert.False(Clock.isInWindow());
 		Assert.Contains("quit", play.Do("press Escape").Last);
 	}
 
