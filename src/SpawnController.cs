@@ -32,10 +32,10 @@ public class SpawnController : MonoBehaviour {
                         case AreaChange.Direction.RIGHT:
                             // Players are set beside the area, past its width plus half their own
                             // width, so they do not start inside the exit trigger.
-                            player.transform.Translate(playerX + sizeX, 0, 0);
+                            player.transform.Translate(playerX + sizeX, 0, 0, Space.World);
                             break;
                         case AreaChange.Direction.LEFT:
-                            player.transform.Translate(-(playerX + sizeX), 0, 0);
+                            player.transform.Translate(-(playerX + sizeX), 0, 0, Space.World);
                             break;
                         case AreaChange.Direction.DOWN:
                             player.transform.Translate(0, -(playerY + sizeY), 0);

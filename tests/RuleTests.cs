@@ -129,6 +129,8 @@ public class RuleTests
 		Level();
 		AreaChange entry = Find<AreaChange>("Entry");
 		GameObject cam = Object.FindObjectOfType<SpawnController>().gameObject;
+		// Facing left from earlier movement changes nothing.
+		Javi.transform.rotation = new Quaternion(0, 180, 0, 0);
 		(AreaChange.Direction dir, float x, float y)[] places = {
 			(AreaChange.Direction.RIGHT, -4.5f, -2), (AreaChange.Direction.LEFT, -7.5f, -2),
 			(AreaChange.Direction.UP, -6, 1), (AreaChange.Direction.DOWN, -6, -5) };

@@ -49,7 +49,7 @@ namespace UnityEngine
 				Engine.ActivationChanged(gameObject);
 		}
 
-		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
+		public void Translate(float x, float y, float z, Space relativeTo = Space.Self) => Translate(new Vector3(x, y, z), relativeTo);
 
 		public void Translate(Vector3 translation, Space relativeTo = Space.Self) =>
 			position = position + (relativeTo == Space.Self ? rotation * translation : translation);
