@@ -9,9 +9,10 @@ public class BGMovement : MonoBehaviour
 	private float Y;
 	
 	/// <summary>
-	/// When off-screen, the tile moves to backPos plus twice its size, then shifts 0.1 units left.
+	/// When off-screen, the tile moves past its position by twice its size, then shifts 0.1 units left.
 	/// </summary>
 	void OnBecameInvisible (){
+		backPos = transform.position;
 		print (backPos);
 		X = backPos.x + width * 2;
 		Y = backPos.y + height * 2;

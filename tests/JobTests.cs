@@ -351,7 +351,8 @@ public class JobTests
 		Assert.True(Find<Transform>("Clouds").position.x < cloudX);
 		play.Do("wait 4");
 		Assert.True(cam.transform.position.x + 8.89f <= 34.2f);
-		Assert.Contains("(0.0, 0.0, 0.0)", play.All);
+		// The skyline, once off screen, moves on past its place by twice its width.
+		Assert.Contains("sprite Skyline at (15.9, 1.0, 0.0)", play.Do("show").Last);
 	}
 
 	[Fact]
