@@ -67,9 +67,10 @@ public class PlayerIdle : PlayerState {
                 if(player.tapTimer > 0) {
                     return true;
                 }
-                // Any non-zero axis reading restarts the 0.25 second window; a second reading
-                // while it is still open counts as a double tap and starts a run.
+                // Any non-zero axis reading restarts the 0.25 second window; a reading in a later
+                // frame while it is still open counts as a double tap and starts a run.
                 player.tapTimer = 0.25f;
+                break;
             }
         }
         return false;

@@ -44,6 +44,9 @@ public class JobTests
 		play.Do("release RunP1", "release HorizontalP1", "wait 0.5", "press HorizontalP1", "wait 0.1", "hold HorizontalP1", "wait 0.1");
 		Assert.Equal("Run", Javi.currentState);
 		Assert.Equal(1f, Javi.Direction());
+		// One diagonal press from Idle walks.
+		play.Do("release HorizontalP1", "wait 0.5", "hold HorizontalP1", "hold VerticalP1", "wait 0.1");
+		Assert.Equal("Walk", Javi.currentState);
 	}
 
 	[Fact]
