@@ -65,10 +65,11 @@ public class TitleManager : MonoBehaviour {
             timer = 6.0f;
         }
 
-        // This fade call repeats every frame once the timer has run out again; CrossFadeAlpha
-        // restarts toward the same target.
+        // Once the timer has run out again the cover fades out, once: the timer is then put out of
+        // reach.
         if(timer <= 0f && splashIsDone) {
             blackImage.CrossFadeAlpha(0, fadeInAndOutTime, false);
+            timer = Mathf.Infinity;
         }
     }
 
