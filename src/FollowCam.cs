@@ -20,10 +20,12 @@ public class FollowCam : MonoBehaviour {
     private BoxCollider2D cameraRestrainer;
 
 	/// <summary>
-	/// The restrainer is looked up only on level loads; until one happens, no bounds are checked.
+	/// The restrainer is looked up only on level loads; until one happens, or in a level without
+	/// one, no bounds are checked.
 	/// </summary>
 	void OnLevelWasLoaded() {
-        cameraRestrainer = FindObjectOfType<CameraConstrainer>().GetComponent<BoxCollider2D>();
+        CameraConstrainer constrainer = FindObjectOfType<CameraConstrainer>();
+        cameraRestrainer = constrainer == null ? null : constrainer.GetComponent<BoxCollider2D>();
     }
 
     void Update() {
@@ -41,15 +43,15 @@ public class FollowCam : MonoBehaviour {
 		
 		if(viewPos.x > rightBound && right) {
 			// The camera moves just enough to bring the target back to the dead-zone edge.
-			cam.transform.position = new Vector3(cam.transform.position.x + viewPos.x - rightBound, cam.transform.position.y, -10f);
+			cam.transform.position = new Vector3(cam.transform.position.x + transform.position.x - cam.ViewportToWorldPoint(new Vector3(rightBound, 0, 0)).x, cam.transform.position.y, -10f);
 		} else if(viewPos.x < leftBound && left) {
-			cam.transform.position = new Vector3(cam.transform.position.x - leftBound + viewPos.x, cam.transform.position.y, -10f);
+			cam.transform.position = new Vector3(cam.transform.position.x - cam.ViewportToWorldPoint(new Vector3(leftBound, 0, 0)).x + transform.position.x, cam.transform.position.y, -10f);
 		}
 
 		if(viewPos.y > upBound && top) {
-			cam.transform.position = new Vector3(cam.transform.position.x, cam.transform.position.y + viewPos.y - upBound, -10f);
+			cam.transform.position = new Vector3(cam.transform.position.x, cam.transform.position.y + transform.position.y - cam.ViewportToWorldPoint(new Vector3(0, upBound, 0)).y, -10f);
 		} else if(viewPos.y < downBound && bottom) {
-			cam.transform.position = new Vector3(cam.transform.position.x, cam.transform.position.y - downBound + viewPos.y, -10f);
+			cam.transform.position = new Vector3(cam.transform.position.x, cam.transform.position.y - cam.ViewportToWorldPoint(new Vector3(0, downBound, 0)).y + transform.position.y, -10f);
 		}
 	}
 

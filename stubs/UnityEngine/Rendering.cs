@@ -82,6 +82,9 @@ namespace UnityEngine
 			return new Vector3((position.x - c.x) / (2 * halfWidth) + 0.5f, (position.y - c.y) / (2 * orthographicSize) + 0.5f, position.z - c.z);
 		}
 
+		public Vector3 ViewportToWorldPoint(Vector3 position) =>
+			ScreenToWorldPoint(new Vector3(position.x * pixelWidth, position.y * pixelHeight, position.z));
+
 		public Vector3 ScreenToWorldPoint(Vector3 position)
 		{
 			Vector3 c = transform.position;
