@@ -61,5 +61,7 @@ public class PlayerRevive : PlayerState {
 	
 	void OnDisable () {
         animator.SetBool("Landed", false);
+        if(P2.transform.FindChild("ReviveButton(Clone)") != null)
+            P2.transform.FindChild("ReviveButton(Clone)").GetComponent<Animator>().enabled = false;
     }
 }
