@@ -36,6 +36,8 @@ public class EnemyCircle : EnemyWaitSandwich
 	void OnDisable () {
 		animator.SetBool ("Walking", false);
 		animator.SetBool ("Running", false);
+		// A circle ended early by SafetyCheck starts afresh next time.
+		rotationSteps = -1;
 	}
 
 	private void EnemyFlavour () {

@@ -72,7 +72,7 @@ public class EnemyState : State {
     /// -1 means no circle in progress; the step count is fixed on the first call and kept until it
     /// counts down to zero.
     /// </summary>
-    int rotationSteps = -1;
+    protected int rotationSteps = -1;
     public bool Circle(GameObject entity, float angle, float speed = 1) {
         Quaternion lastRotation = transform.rotation;
         float distance = Vector3.Distance(entity.transform.position, transform.position);
