@@ -37,13 +37,13 @@ public class EnemyAttack : EnemyWaitSandwich
 				animator.SetBool ("Running", false);
 				return false;
 			}
-		} else {
-			// Walk or run is chosen by walkRunLimit and set again on every call.
-			if (attackMoveSpeed < walkRunLimit)
-				animator.SetBool ("Walking", true);
-			else
-				animator.SetBool ("Running", true);
 		}
+		// Walk or run is chosen by walkRunLimit and set again on every call, so an honourable
+		// enemy walks again once the player has recovered.
+		if (attackMoveSpeed < walkRunLimit)
+			animator.SetBool ("Walking", true);
+		else
+			animator.SetBool ("Running", true);
 
 		FaceOpponent ();
 
