@@ -45,7 +45,7 @@ public class PlayerJumpAttack : PlayerState {
         landingTimer = landingLag;
 
         // Setup the attack itself
-        float heightDifference = transform.position.y - shadowHeight + shadowOffset;
+        float heightDifference = transform.position.y - shadowHeight - shadowOffset;
         // Frames to fall at speed units per frame, divided by 60 for seconds at 60 fps: 3 units at
         // 0.25 gives 12 frames, 0.2 seconds, used as the hitbox lifespan.
         float estShadowHit = (heightDifference / speed) / 60; // Split this out to make it readable
