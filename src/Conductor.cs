@@ -105,7 +105,7 @@ public class Conductor : MonoBehaviour
 	}
 
 	public bool isBarStart () {
-		if (getBeatInBar () == 3)
+		if (getBeatInBar () == 0)
 			return true;
 		else
 			return false;

@@ -86,7 +86,7 @@ public class RuleTests
 		play.Do("wait 0.2");
 		Assert.True(c.isInWindow());
 		Assert.StartsWith("+0.1", c.getBeatOffset());
-		Assert.Equal(c.getBeatInBar() == 3, c.isBarStart());
+		Assert.Equal(c.getBeatInBar() == 0, c.isBarStart());
 		Assert.Equal((int)(c.getCurrentBeat() / 4), c.getCurrentBar());
 	}
 
