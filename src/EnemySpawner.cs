@@ -18,7 +18,7 @@ public class EnemySpawner : MonoBehaviour
 		timer = 0;
 		numSpawned = 0;
 		// Destroy takes effect at the end of the frame, so the rest of Start still runs.
-		if (!(bool) enemyPrefabToSpawn) {
+		if (!enemyPrefabToSpawn) {
 			Destroy(gameObject);
 		}
 		sprRenderer = GetComponent<SpriteRenderer> ();
