@@ -78,7 +78,7 @@ public class EnemyState : State {
         float distance = Vector3.Distance(entity.transform.position, transform.position);
         // Arc length over radius gives the angle in radians, converted to degrees: speed 1 at
         // distance 2 gives about 28.6 degrees per call, so a 90 degree circle takes 3 calls.
-        float angleDelta = 57.29578f * (speed / distance); //1 radian = 57.29578 degrees
+        float angleDelta = Mathf.Rad2Deg * (speed / distance);
         if(rotationSteps == -1) {
             // Truncates, so an angle smaller than one step gives 0 steps, the counter goes
             // negative and never returns true.

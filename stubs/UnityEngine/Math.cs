@@ -135,6 +135,7 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public const float Deg2Rad = (float)(Math.PI / 180);
+		public const float Rad2Deg = (float)(180 / Math.PI);
 		public const float Infinity = float.PositiveInfinity;
 
 		public static float Max(float a, float b) => Math.Max(a, b);
