@@ -114,8 +114,8 @@ public class EnemyState : State {
     }
 
     public GameObject NearestEnemy() {
-        EnemyBase[] playerBaseArray = GameObject.FindObjectsOfType<EnemyBase>();
-        GameObject[] gameObjectArray = System.Array.ConvertAll(playerBaseArray, new System.Converter<EnemyBase, GameObject>((item) => item.gameObject));
+        EnemyBase[] enemyBaseArray = GameObject.FindObjectsOfType<EnemyBase>();
+        GameObject[] gameObjectArray = System.Array.ConvertAll(enemyBaseArray, new System.Converter<EnemyBase, GameObject>((item) => item.gameObject));
         return Nearest(gameObjectArray);
     }
 
