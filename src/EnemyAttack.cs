@@ -22,7 +22,7 @@ public class EnemyAttack : EnemyWaitSandwich
 	}
 	
 	protected override void FireBefore() {
-		if (attackMoveSpeed < 0.2)
+		if (attackMoveSpeed < walkRunLimit)
 			animator.SetBool ("Walking", true);
 		else
 			animator.SetBool ("Running", true);
