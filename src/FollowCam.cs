@@ -65,33 +65,33 @@ public class FollowCam : MonoBehaviour {
 
     void CheckRestraintBounds() {
         Vector3 pos = cameraRestrainer.transform.position;
-        float a, b, c, d;
-        a = cam.ScreenToWorldPoint(new Vector3(0, 0, 0)).x;
-        b = cam.ScreenToWorldPoint(new Vector3(cam.pixelWidth, cam.pixelHeight, 0)).x;
-        c = cam.ScreenToWorldPoint(new Vector3(0, 0, 0)).y;
-        d = cam.ScreenToWorldPoint(new Vector3(cam.pixelWidth, cam.pixelHeight, 0)).y;
+        float leftEdge, rightEdge, bottomEdge, topEdge;
+        leftEdge = cam.ScreenToWorldPoint(new Vector3(0, 0, 0)).x;
+        rightEdge = cam.ScreenToWorldPoint(new Vector3(cam.pixelWidth, cam.pixelHeight, 0)).x;
+        bottomEdge = cam.ScreenToWorldPoint(new Vector3(0, 0, 0)).y;
+        topEdge = cam.ScreenToWorldPoint(new Vector3(cam.pixelWidth, cam.pixelHeight, 0)).y;
 
         // Each screen edge is tested against the restrainer at its centre line; movement toward a
         // side is blocked once that edge leaves the box.
-        if (cameraRestrainer.OverlapPoint(new Vector3(a, pos.y, pos.z))) {
+        if (cameraRestrainer.OverlapPoint(new Vector3(leftEdge, pos.y, pos.z))) {
             left = true;
         } else {
             left = false;
         }
 
-        if (cameraRestrainer.OverlapPoint(new Vector3(b, pos.y, pos.z))) {
+        if (cameraRestrainer.OverlapPoint(new Vector3(rightEdge, pos.y, pos.z))) {
             right = true;
         } else {
             right = false;
         }
 
-        if (cameraRestrainer.OverlapPoint(new Vector3(pos.x, c, pos.z))) {
+        if (cameraRestrainer.OverlapPoint(new Vector3(pos.x, bottomEdge, pos.z))) {
             bottom = true;
         } else {
             bottom = false;
         }
 
-        if (cameraRestrainer.OverlapPoint(new Vector3(pos.x, d, pos.z))) {
+        if (cameraRestrainer.OverlapPoint(new Vector3(pos.x, topEdge, pos.z))) {
             top = true;
         } else {
             top = false;
