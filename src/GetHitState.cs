@@ -163,16 +163,16 @@ public class GetHitState : State {
         Air("HitHeavyAir", "HitDowned");
     }
 
-    // Air generic checks, anmOne is the air animation, anmTwo is the ground animation
-    void Air(string anmOne, string anmTwo) {
+    // Air generic checks, swapping the air animation for the ground one on landing
+    void Air(string airAnim, string groundAnim) {
         Vector3 position = transform.position;
         // Landing on the baseline turns an air hit into DOWNED, so its Downed logic runs from the
         // next physics step.
         if(position.y < baseline) {
             transform.position = new Vector3(transform.position.x, baseline, transform.position.z);
             shadow.transform.localPosition = new Vector3(shadow.transform.localPosition.x, localShadowHeight, shadow.transform.localPosition.z);
-            animator.SetBool(anmOne, false);
-            animator.SetBool(anmTwo, true);
+            animator.SetBool(airAnim, false);
+            animator.SetBool(groundAnim, true);
             hitType = HitTypes.DOWNED;
             body.gravityScale = 0;
             body.velocity = new Vector2(body.velocity.x, 0);
