@@ -5,16 +5,16 @@ public class Parallax : MonoBehaviour
 	private Camera cam;
 	public float xSpeed;
 	public float ySpeed;
-	private float deltaX;
-	private float deltaY;
+	private float lastCamX;
+	private float lastCamY;
 
 	// Use this for initialization
 	void Start ()
 	{
 		// Uses whichever camera is found first.
 		cam = GameObject.FindObjectOfType<Camera>();
-		deltaX = cam.transform.position.x;
-		deltaY = cam.transform.position.y;
+		lastCamX = cam.transform.position.x;
+		lastCamY = cam.transform.position.y;
 	}
 	
 	// Update is called once per frame
@@ -22,16 +22,16 @@ public class Parallax : MonoBehaviour
 	{
 		// Follows camera movement scaled by speed: 1 tracks the camera, 0 stays put, 0.5 moves
 		// half as far.
-		if (cam.transform.position.x != deltaX) {
-			float diffX = cam.transform.position.x - deltaX;
+		if (cam.transform.position.x != lastCamX) {
+			float diffX = cam.transform.position.x - lastCamX;
 			transform.Translate (diffX * xSpeed, 0.0f, 0.0f);
-			deltaX = cam.transform.position.x;
+			lastCamX = cam.transform.position.x;
 		}
 
-		if (cam.transform.position.y != deltaY) {
-			float diffY = cam.transform.position.y - deltaY;
+		if (cam.transform.position.y != lastCamY) {
+			float diffY = cam.transform.position.y - lastCamY;
 			transform.Translate (0.0f, diffY * ySpeed, 0.0f);
-			deltaY = cam.transform.position.y;
+			lastCamY = cam.transform.position.y;
 		}
 	}
 }
