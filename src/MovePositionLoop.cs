@@ -15,32 +15,31 @@ public class MovePositionLoop : MonoBehaviour
 	{
 		startPos = transform.position;
 
-		float value1, value2;
+		float width, height;
 		// Travel is one sprite size per enabled axis. With neither loop flag set, endPos equals
 		// startPos.
-		value1 = GetComponent<SpriteRenderer> ().bounds.size.x;
-		value2 = GetComponent<SpriteRenderer> ().bounds.size.y;
+		width = GetComponent<SpriteRenderer> ().bounds.size.x;
+		height = GetComponent<SpriteRenderer> ().bounds.size.y;
 
 		endPos = startPos;
 
 		if (goLeft)
-			value1 = -value1;
+			width = -width;
 
 		if (goDown)
-			value2 = -value2;
+			height = -height;
 		
 		if (horizontalLoop)
-			endPos = new Vector3 (startPos.x + value1, endPos.y, endPos.z);
+			endPos = new Vector3 (startPos.x + width, endPos.y, endPos.z);
 		if (verticalLoop)
-			endPos = new Vector3 (endPos.x, startPos.y + value2, endPos.z);
+			endPos = new Vector3 (endPos.x, startPos.y + height, endPos.z);
 	}
 	
 	// Update is called once per frame
 	void Update ()
 	{
 		// speed is units per frame. MoveTowards lands exactly on endPos, which triggers the wrap.
-		Vector3 moveBy = Vector3.MoveTowards(transform.position, endPos, speed);
-		transform.position = moveBy;
+		transform.position = Vector3.MoveTowards(transform.position, endPos, speed);
 
 		if (transform.position == endPos)
 			transform.position = startPos;
