@@ -37,8 +37,8 @@ public class PlayerBase : BaseEntity {
         ResetComboList();
         coinCounter = transform.FindChild("StatusCanvas/CoinText").GetComponent<Text>();
         //Helper for combat timing
-        float beatsASecond = 1f / (conductor.bpm / 60f);
-        punchComboDissipateTime = beatsASecond * punchComboBeatMultiplier;
+        float secondsPerBeat = 1f / (conductor.bpm / 60f);
+        punchComboDissipateTime = secondsPerBeat * punchComboBeatMultiplier;
         //Load speech bubbles to make sure it is active when speech occurs
         Resources.Load("SpeechBubble");
         uppercutCounter = 0;
