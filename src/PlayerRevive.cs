@@ -14,7 +14,7 @@ public class PlayerRevive : PlayerState {
 
     int revivalCounter;
 
-    PlayerBase P2;
+    PlayerBase partner;
 
 	void OnEnable () {
 
@@ -22,11 +22,11 @@ public class PlayerRevive : PlayerState {
         timer = revivalButtonExpires;
 		revivalCounter = 0;
 
-        P2 = OtherPlayer();
+        partner = OtherPlayer();
 
         // The partner's revive prompt is animated only while this state runs, once it has spawned.
-        if(P2.transform.FindChild("ReviveButton(Clone)") != null)
-            P2.transform.FindChild("ReviveButton(Clone)").GetComponent<Animator>().enabled = true;
+        if(partner.transform.FindChild("ReviveButton(Clone)") != null)
+            partner.transform.FindChild("ReviveButton(Clone)").GetComponent<Animator>().enabled = true;
 	}
 
 	void Update () {
@@ -45,23 +45,23 @@ public class PlayerRevive : PlayerState {
 		if(timer < 0) {
 			state.Change("Idle");
 
-            if(P2.transform.FindChild("ReviveButton(Clone)") != null)
-                P2.transform.FindChild("ReviveButton(Clone)").GetComponent<Animator>().enabled = false;
+            if(partner.transform.FindChild("ReviveButton(Clone)") != null)
+                partner.transform.FindChild("ReviveButton(Clone)").GetComponent<Animator>().enabled = false;
 		}
 
 		if(revivalCounter >= revivalMashTarget ) {
             // The partner comes back with this player's maximum HP and loses half their coins.
-            P2.HP = player.maxHP;
-            P2.HalveCoins();
+            partner.HP = player.maxHP;
+            partner.HalveCoins();
 
-            P2.Change("Idle");
+            partner.Change("Idle");
 			state.Change("Idle");
 		}
 	}
 	
 	void OnDisable () {
         animator.SetBool("Landed", false);
-        if(P2.transform.FindChild("ReviveButton(Clone)") != null)
-            P2.transform.FindChild("ReviveButton(Clone)").GetComponent<Animator>().enabled = false;
+        if(partner.transform.FindChild("ReviveButton(Clone)") != null)
+            partner.transform.FindChild("ReviveButton(Clone)").GetComponent<Animator>().enabled = false;
     }
 }
