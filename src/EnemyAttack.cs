@@ -85,7 +85,7 @@ public class EnemyAttack : EnemyWaitSandwich
 	}
 
 	void PunchParticle () {
-		particleObject = Instantiate (particleEffectSpark, transform.position, Quaternion.identity) as GameObject;
+		particleObject = Instantiate (particleEffectSpark, transform.position, Quaternion.identity);
 		// The spark appears one unit ahead in the facing direction and 0.4 below.
 		particleObject.transform.Translate (
 			particlePosX * enemy.Direction (),

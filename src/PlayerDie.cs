@@ -17,7 +17,7 @@ public class PlayerDie : PlayerState {
         }
         animator.SetBool("Dead", true);
         //Spirit memeing
-        GameObject s = Instantiate(spirit, transform.position, Quaternion.identity) as GameObject;
+        GameObject s = Instantiate(spirit, transform.position, Quaternion.identity);
         s.transform.Translate(spiritPosX * player.Direction(), spiritPosY, 0);
         s.transform.SetParent(transform);
         //Stop camera for visuals

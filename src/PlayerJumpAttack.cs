@@ -102,14 +102,14 @@ public class PlayerJumpAttack : PlayerState {
     void OnTriggerEnter2D(Collider2D other) {
         if(other.tag == "Enemy" && this.enabled) {
             soundPlayer.Stop();
-            soundPlayer.clip = hitSFX[UnityEngine.Random.Range(0, hitSFX.Length)];
+            soundPlayer.clip = hitSFX[Random.Range(0, hitSFX.Length)];
             soundPlayer.Play();
             AttackParticle();
         }
     }
 
     private void AttackParticle() {
-        particleObject = Instantiate(attackParticleText[UnityEngine.Random.Range(0, attackParticleText.Length)], transform.position, Quaternion.identity) as GameObject;
+        particleObject = Instantiate(attackParticleText[Random.Range(0, attackParticleText.Length)], transform.position, Quaternion.identity);
         particleObject.transform.Translate(particlePosX * player.Direction(), particlePosY, 0);
     }
 }

@@ -16,7 +16,7 @@ public class PlayerSCoolFlash : PlayerState {
 		animator.SetBool ("Running", false);
 		soundPlayer.PlayOneShot(flashSFX);
 
-		GameObject newFlash = Instantiate(flashEffect) as GameObject;
+		GameObject newFlash = Instantiate(flashEffect);
 		newFlash.transform.parent = transform;
 		// The flash is parented at z 10 so it follows the player and sorts by depth.
 		newFlash.transform.localPosition = new Vector3(0,0,10);

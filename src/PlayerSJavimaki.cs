@@ -91,7 +91,7 @@ public class PlayerSJavimaki : PlayerState {
 
 
 	void AttackParticle() {
-		particleObject = Instantiate(attackParticleText[Random.Range(0, attackParticleText.Length)], transform.position, Quaternion.identity) as GameObject;
+		particleObject = Instantiate(attackParticleText[Random.Range(0, attackParticleText.Length)], transform.position, Quaternion.identity);
 		particleObject.transform.Translate (particlePosX*player.Direction (), particlePosY, 0);
 	}
 }

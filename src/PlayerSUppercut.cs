@@ -119,7 +119,7 @@ public class PlayerSUppercut : PlayerState {
 	}
 
 	void AttackParticle() {
-		particleObject = Instantiate(attackParticleText, transform.position, Quaternion.identity) as GameObject;
+		particleObject = Instantiate(attackParticleText, transform.position, Quaternion.identity);
 		particleObject.transform.Translate (particlePosX*player.Direction (), particlePosY, 0);
 	}
 }
