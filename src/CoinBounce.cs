@@ -41,9 +41,8 @@ public class CoinBounce : MonoBehaviour {
         sprRenderer = GetComponent<SpriteRenderer>();
         // Half the sprite height in pixels, used to sort by the sprite's bottom edge.
         spriteOffset = (sprRenderer.sprite.bounds.size.y / 2) * sprRenderer.sprite.pixelsPerUnit;
-        float position = -((transform.position.y + drawOffset) * sprRenderer.sprite.pixelsPerUnit - spriteOffset);
         // Lower positions give higher sortingOrder, so coins further down draw in front.
-        sprRenderer.sortingOrder = (int)position;
+        sprRenderer.sortingOrder = (int)-((transform.position.y + drawOffset) * sprRenderer.sprite.pixelsPerUnit - spriteOffset);
     }
 
     void OnTriggerEnter2D(Collider2D c) {

@@ -99,9 +99,7 @@ public class Conductor : MonoBehaviour
 
 	public int getBeatInBar () {
 		// Rounds to the nearest beat: beat 6.6 gives 7 % 4 = 3.
-		int currentBeat = (int) Mathf.Round ((float) getCurrentBeat ()) % 4;
-
-		return currentBeat;
+		return (int) Mathf.Round ((float) getCurrentBeat ()) % 4;
 	}
 
 	public bool isBarStart () {

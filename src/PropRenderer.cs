@@ -14,7 +14,6 @@ public class PropRenderer : MonoBehaviour
 	void FixedUpdate () {
 		// Lower objects draw in front. Example: y 2, offset 1.3, 100 ppu and spriteOffset 50 give
 		// -(330 - 50) = -280.
-		float soi = -((transform.position.y + drawOffset) * sprRenderer.sprite.pixelsPerUnit - spriteOffset);
-		sprRenderer.sortingOrder = (int) soi;
+		sprRenderer.sortingOrder = (int) -((transform.position.y + drawOffset) * sprRenderer.sprite.pixelsPerUnit - spriteOffset);
 	}
 }
