@@ -83,7 +83,7 @@ public class SpawnController : MonoBehaviour {
         if(!c.OverlapPoint(new Vector3(colliderPos.x, bottom, colliderPos.z))) {
             newY = bottom - c.bounds.ClosestPoint(new Vector3(colliderPos.x, bottom, colliderPos.z)).y;
         } else if(!c.OverlapPoint(new Vector3(colliderPos.x, top, colliderPos.z))) {
-            newY = top - c.bounds.ClosestPoint(new Vector3(colliderPos.y, top, colliderPos.z)).y;
+            newY = top - c.bounds.ClosestPoint(new Vector3(colliderPos.x, top, colliderPos.z)).y;
         }
         // Shifts the camera back inside by the overhang found on each axis.
         transform.Translate(-newX, -newY, 0);
