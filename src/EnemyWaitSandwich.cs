@@ -7,7 +7,7 @@ using UnityEngine;
 public class EnemyWaitSandwich : EnemyState {
     // This is for when an enemy is in some attack phase but should wait for a little
     // before and / or after that phase has happened.  The idea is that during the
-    // 'SandwhichAction' function does the thing, and FireBefore and FireAfter do an action 
+    // 'SandwichAction' function does the thing, and FireBefore and FireAfter do an action 
     // (if any) before and after it.
     public int waitBeforeInBeats = 1;
     public int waitAfterInBeats = 1;

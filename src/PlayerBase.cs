@@ -154,7 +154,7 @@ public class PlayerBase : BaseEntity {
         comboDisplay.ClearIcons();
     }
 
-    // Increament coin count
+    // Increment coin count
     public void AddCoin() {
         coins++;
         coinCounter.text = coins.ToString();

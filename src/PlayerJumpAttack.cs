@@ -20,7 +20,7 @@ public class PlayerJumpAttack : PlayerState {
     private Conductor conductor;
     protected string attackType;
     protected string animName;
-    //Attack refrences
+    //Attack references
     public hitStruct pow = new hitStruct {
         x = 0.78f, y = -0.45f, w = 1.0f, h = 1.25f, damage = 20, kb = 1.5f, kbAngle = 30f, lifespan = 0.25f
     };
@@ -53,7 +53,7 @@ public class PlayerJumpAttack : PlayerState {
 
         Hit(pow.x, pow.y, pow.w, pow.h, pow.damage, pow.kb, pow.kbAngle, estShadowHit);
 
-        // Grab conducotr to time landing
+        // Grab conductor to time landing
         conductor = GameObject.FindObjectOfType<Conductor>();
 
         // Change physics layer to avoid collision
