@@ -41,12 +41,9 @@ public class PlayerRevive : PlayerState {
 			soundPlayer.Play();
 		}
 			
-		// Letting the timer run out abandons the revive and stops the prompt if it still exists.
+		// Letting the timer run out abandons the revive; leaving stops the prompt (OnDisable).
 		if(timer < 0) {
 			state.Change("Idle");
-
-            if(partner.transform.FindChild("ReviveButton(Clone)") != null)
-                partner.transform.FindChild("ReviveButton(Clone)").GetComponent<Animator>().enabled = false;
 		}
 
 		if(revivalCounter >= revivalMashTarget ) {
